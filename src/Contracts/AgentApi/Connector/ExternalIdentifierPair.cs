@@ -1,0 +1,15 @@
+using WelleRix.Plugins.LabTech.Contracts.Enums;
+using System.Runtime.Serialization;
+
+namespace WelleRix.Plugins.LabTech.Contracts.AgentApi.Connector
+{
+    [DataContract]
+    public class ExternalIdentifierPair
+    {
+        [DataMember]
+        public Common.HostIdentifierType Type { get; set; }
+
+        [DataMember]
+        public string Identifier { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using System.Runtime.Serialization;
+
+namespace WelleRix.Plugins.LabTech.Contracts.AgentApi.Entity
+{
+    public class AgentEntityDetails
+    {
+        [DataMember]
+        public string EntityTypeCode { get; set; }
+
+        [DataMember]
+        public string Id { get; set; }
+
+        [DataMember]
+        public string Name { get; set; }
+
+        [DataMember]
+        public string DisplayName { get; set; }
+
+        [DataMember]
+        public string ParentEntityId { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Net;
+
+namespace WelleRix.Plugins.LabTech.Contracts.Data
+{
+    public class HttpResponse
+    {
+        public string Data { get; set; }
+
+        public HttpStatusCode StatusCode { get; set; }
+    }
+}
