@@ -40,7 +40,7 @@ namespace WelleRix.Plugins.LabTech
                 Text = Globals.TabName,
             };
 
-            var alertUserControl = new BaseAlertControl((providerFactory.ProfileFolderProvider.GetLabTechConnectorAuthenticationDetails() == null) ? AlertControlMode.Register : AlertControlMode.Registered, providerFactory, pluginMode);
+            var alertUserControl = new BaseAlertControl((providerFactory.ProfileFolderProvider.GetLabTechConnectorAuthenticationDetails() == null) ? AlertControlMode.Unregistered : AlertControlMode.Registered, providerFactory, pluginMode);
 
             tabPage.Controls.Add(alertUserControl);
             alertUserControl.Dock = DockStyle.Fill;

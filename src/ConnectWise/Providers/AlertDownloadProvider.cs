@@ -11,7 +11,6 @@ using LabTech.Interfaces;
 using WelleRix.Plugins.LabTech.Contracts.AgentApi.Access;
 using WelleRix.Plugins.LabTech.Contracts.AgentApi.Connector;
 using WelleRix.Plugins.LabTech.Helpers;
-using LabTech.Extensibility.Interfaces;
 
 namespace WelleRix.Plugins.LabTech.Providers
 {
@@ -167,7 +166,7 @@ namespace WelleRix.Plugins.LabTech.Providers
                     //The host device must be found before the alert will save.
                     foreach (var hostPair in alert.HostExternalIdentifier.ExternalIdentifiers)
                     {
-                        if (hostPair.Type != AgentIdentifierType.MacAddress)
+                        if (hostPair.Type != HostIdentifierType.MacAddress)
                             continue;
 
                         var mac = Utilities.NormalizeMacAddress(hostPair.Identifier);

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 using WelleRix.Plugins.LabTech.Contracts.AgentApi.Connector;
-using WelleRix.Plugins.LabTech.Contracts.Enums;
+using Common = WelleRix.Plugins.LabTech.Contracts.Enums.Common;
 
 namespace WelleRix.Plugins.LabTech.Contracts.Alert
 {

@@ -128,8 +128,8 @@ namespace WelleRix.Plugins.LabTech.ConnectWise
 
                 var baseAlertControl = new BaseAlertControl(
                     this.ProviderFactory.ProfileFolderProvider.GetLabTechConnectorAuthenticationDetails() == null
-                        ? AlertControlMode.Hidden
-                        : AlertControlMode.Enabled,
+                        ? AlertControlMode.Unregistered
+                        : AlertControlMode.Registered,
                     this.ProviderFactory,
                     PluginMode.AlertTab) { Dock = DockStyle.Fill };
                 baseAlertControl.BringToFront();
@@ -252,8 +252,8 @@ namespace WelleRix.Plugins.LabTech.ConnectWise
                 var tabPage = new TabPage(Globals.TabName);
                 var baseAlertControl = new BaseAlertControl(
                     this.ProviderFactory.ProfileFolderProvider.GetLabTechConnectorAuthenticationDetails() == null
-                        ? AlertControlMode.Hidden
-                        : AlertControlMode.Enabled,
+                        ? AlertControlMode.Unregistered
+                        : AlertControlMode.Registered,
                     this.ProviderFactory,
                     PluginMode.ConfigurationTab) { Dock = DockStyle.Fill };
                 baseAlertControl.BringToFront();

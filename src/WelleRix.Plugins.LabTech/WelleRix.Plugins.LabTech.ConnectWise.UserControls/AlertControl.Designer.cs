@@ -114,7 +114,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                     this.ToggleUiView(AlertControlStatus.Disconnected);
                 }
 
-                StatusChangedEventArgs args = new StatusChangedEventArgs(e.SuccessfulDownload ? CmcConnectionStatus.Success : CmcConnectionStatus.Failed);
+                StatusChangedEventArgs args = new StatusChangedEventArgs(e.SuccessfulDownload ? CmcConnectionStatus.Success : CmcConnectionStatus.Warning);
                 this.OnUpdateStatus?.Invoke(this, args);
             }
             catch (Exception ex)

@@ -7,7 +7,7 @@ namespace WelleRix.Plugins.LabTech.Contracts.AgentApi.Access
     public class AgentAuthenticationResponse
     {
         [DataMember]
-        public Enums.AgentConnectionStatus AgentConnectionStatus { get; set; }
+        public Enums.Common.AgentConnectionStatus AgentConnectionStatus { get; set; }
 
         [DataMember]
         public AgentAuthenticationDetails AgentAuthenticationDetails { get; set; }

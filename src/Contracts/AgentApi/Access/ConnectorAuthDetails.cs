@@ -1,4 +1,4 @@
-using WelleRix.Plugins.LabTech.Contracts.Enums;
+using Common = WelleRix.Plugins.LabTech.Contracts.Enums.Common;
 using System.Runtime.Serialization;
 
 namespace WelleRix.Plugins.LabTech.Contracts.AgentApi.Access

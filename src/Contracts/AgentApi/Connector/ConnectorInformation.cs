@@ -16,7 +16,7 @@ namespace WelleRix.Plugins.LabTech.Contracts.AgentApi.Connector
         public string ConnectorVersion { get; set; }
 
         [DataMember]
-        public Enums.ConnectorType ConnectorType { get; set; }
+        public Enums.Common.ConnectorType ConnectorType { get; set; }
 
         [DataMember]
         public string ConnectorId { get; set; }

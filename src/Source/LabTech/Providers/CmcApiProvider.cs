@@ -43,7 +43,7 @@ namespace WelleRix.Plugins.LabTech.Providers
 
             var mspDetails = profileFolderProvider.GetLabTechConnectorMspDetails();
 
-            if (mspDetails != null && mspDetails.ApiInstance != ApiInstance.NotFound)
+            if (mspDetails != null && mspDetails.ApiInstance != ApiInstance.Unknown)
             {
                 selectedApiInstance = mspDetails.ApiInstance;
                 connectorApiBaseUrl = Globals.ConnectorApiBaseUrl[selectedApiInstance];
@@ -90,7 +90,7 @@ namespace WelleRix.Plugins.LabTech.Providers
         {
             foreach (var apiInstance in Enum.GetValues(typeof(ApiInstance)).Cast<ApiInstance>())
             {
-                if (apiInstance == ApiInstance.NotFound)
+                if (apiInstance == ApiInstance.Unknown)
                 {
                     continue;
                 }

@@ -88,7 +88,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
 
                     if (alertControlMode == AlertControlMode.Unregistered)
                     {
-                        if(pluginMode == PluginMode.ScriptMode)
+                        if(pluginMode == PluginMode.AlertTab)
                         {
                             Helpers.InvokeHelper.SafeInvoke(alertControl, () => alertControl.Hide(), true);
                             Helpers.InvokeHelper.SafeInvoke(alertControl, () => alertControl.Dispose(), true);
@@ -118,7 +118,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                 {
                     case AlertControlMode.Unregistered:
 
-                        if(pluginMode == PluginMode.ScriptMode)
+                        if(pluginMode == PluginMode.AlertTab)
                         {
                             redirectControl = new RedirectControl
                             {
@@ -144,7 +144,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                         break;
 
                     case AlertControlMode.Registered:
-						if(pluginMode == PluginMode.ScriptMode)
+						if(pluginMode == PluginMode.AlertTab)
 						{
 							alertControl = new AlertControl(providerFactory)
 							{
@@ -198,7 +198,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             try
             {
                 SetMode(AlertControlMode.Unregistered);
-                if (pluginMode == PluginMode.ScriptMode)
+                if (pluginMode == PluginMode.AlertTab)
                 {
                     this.alertControl.Hide();
                     this.alertControl.Dispose();

@@ -61,7 +61,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                     }), true);
 
             var testConnection = providerFactory.CmcApiProvider.TestConnection(email, password, providerFactory.ProfileFolderProvider.GetLabTechConnectorIdentifier());
-            if (testConnection == AgentConnectionStatus.Success)
+            if (testConnection == AgentConnectionStatus.Successful)
             {
                 var connectorLoginDetails = new ConnectorLoginDetails()
                 {
@@ -70,13 +70,13 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
 
                 var registerResult = providerFactory.CmcApiProvider.Register(connectorLoginDetails, this.providerFactory.MemoryCacheProvider.MspStatus.MspDetails.RequestedEntityDetails.Id, email, password, providerFactory.ProfileFolderProvider.GetLabTechConnectorIdentifier());
 
-                if (registerResult == AgentConnectionStatus.Success)
+                if (registerResult == AgentConnectionStatus.Successful)
                 {
                     this.providerFactory.MemoryCacheProvider.UserCredentials = null;
                     if (providerFactory.ProfileFolderProvider.SetLabTechConnectorLoginDetails(connectorLoginDetails))
                     {
                         var authenticateResult = providerFactory.CmcApiProvider.Authenticate(providerFactory.ProfileFolderProvider.GetLabTechConnectorLoginDetails(), this.providerFactory.MemoryCacheProvider.MspStatus.MspDetails.RequestedEntityDetails.Id, providerFactory.ProfileFolderProvider.GetLabTechConnectorIdentifier());
-                        if (authenticateResult.AgentConnectionStatus == AgentConnectionStatus.Success)
+                        if (authenticateResult.AgentConnectionStatus == AgentConnectionStatus.Successful)
                         {
                             var authenticationDetails = new Contracts.AgentApi.Connector.ConnectorAuthenticationDetails
                             {

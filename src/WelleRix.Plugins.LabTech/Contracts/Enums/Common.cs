@@ -2,7 +2,7 @@ using System.Runtime.Serialization;
 
 namespace WelleRix.Plugins.LabTech.Contracts.Enums
 {
-    public class Common
+    namespace Common
     {
         [System.Serializable]
         [DataContract]
