@@ -246,6 +246,8 @@ namespace WelleRix.Plugins.LabTech.Providers
                             return;
                         }
                     }
+
+                    connectorAuthDetails = profileFolderProvider.GetLabTechConnectorAuthenticationDetails();
                 }
 
                 #endregion

@@ -25,6 +25,7 @@ namespace WelleRix.Plugins.LabTech.Providers
         private ApiInstance selectedApiInstance;
         private string connectorApiBaseUrl = Globals.ConnectorApiBaseUrl[ApiInstance.Us];
         private string connectorApiKey = Globals.ConnectorApiKey[ApiInstance.Us];
+        private MspConfigurationParameters baseUrlOverride = new MspConfigurationParameters();
 
         public CmcApiProvider(ILogProvider logProvider, IProfileFolderProvider profileFolderProvider)
         {
@@ -67,7 +68,7 @@ namespace WelleRix.Plugins.LabTech.Providers
                     return;
                 }
 
-                var parameters = SerializationHelper
+                var parameters = baseUrlOverride = SerializationHelper
                     .ReadToObject<MspConfigurationParameters>(File.ReadAllText(profileFolderProvider.LabTechMspConfigurationParameters));
 
                 if (!string.IsNullOrWhiteSpace(parameters.ConnectorApiBaseUrl))
@@ -97,15 +98,18 @@ namespace WelleRix.Plugins.LabTech.Providers
 
                 try
                 {
-                    var url = string.Format(Globals.ConnectorApiAccountIsOnServer, Globals.ConnectorApiBaseUrl[apiInstance], email);
+                    // The MspConfigurationParameters file, where present, points every instance at its URL and key.
+                    var baseUrl = string.IsNullOrWhiteSpace(baseUrlOverride.ConnectorApiBaseUrl) ? Globals.ConnectorApiBaseUrl[apiInstance] : baseUrlOverride.ConnectorApiBaseUrl;
+                    var apiKey = string.IsNullOrWhiteSpace(baseUrlOverride.ConnectorApiKey) ? Globals.ConnectorApiKey[apiInstance] : baseUrlOverride.ConnectorApiKey;
+                    var url = string.Format(Globals.ConnectorApiAccountIsOnServer, baseUrl, email);
                     var response = HttpClientHelper.InvokeHttpCall(HttpMethodType.Get, url, null,
-                        new Dictionary<string, string> { { "X-API", Globals.ConnectorApiKey[apiInstance] } });
+                        new Dictionary<string, string> { { "X-API", apiKey } });
 
                     if (response.StatusCode == HttpStatusCode.OK && response.Data == "true")
                     {
                         selectedApiInstance = apiInstance;
-                        connectorApiBaseUrl = Globals.ConnectorApiBaseUrl[apiInstance];
-                        connectorApiKey = Globals.ConnectorApiKey[apiInstance];
+                        connectorApiBaseUrl = baseUrl;
+                        connectorApiKey = apiKey;
 
                         break;
                     }
