@@ -5,6 +5,7 @@ using WelleRix.Plugins.LabTech.ConnectWise;
 using WelleRix.Plugins.LabTech.ConnectWise.UserControls;
 using WelleRix.Plugins.LabTech.Contracts.Data;
 using WelleRix.Plugins.LabTech.Contracts.Interfaces;
+using WelleRix.Plugins.LabTech.Providers;
 using WelleRix.Plugins.LabTech.Resources;
 
 namespace WelleRix.Plugins.LabTech
@@ -18,6 +19,10 @@ namespace WelleRix.Plugins.LabTech
         [STAThread]
         private static void Main()
         {
+            providerFactory = new ProviderFactory(null);
+            var form = RunTab(PluginMode.AlertTab);
+            form.Load += AlertTab_Load;
+            Application.Run(form);
         }
 
         private static void AlertTab_Load(object sender, EventArgs e)

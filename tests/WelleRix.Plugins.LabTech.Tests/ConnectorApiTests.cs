@@ -15,10 +15,10 @@ namespace WelleRix.Plugins.LabTech.Tests
         /// <summary>
         /// Registers the plug-in of a new profile as ConfirmRegistrationControl does, and waits for the download it starts.
         /// </summary>
-        public static ProviderFactory Register(ConnectorApiServer server)
+        public static ProviderFactory Register(ConnectorApiServer server, global::LabTech.Interfaces.IControlCenter host = null)
         {
             server.NewProfile();
-            var providerFactory = new ProviderFactory(null);
+            var providerFactory = new ProviderFactory(host);
             providerFactory.MemoryCacheProvider.MspStatus.MspDetails = providerFactory.CmcApiProvider.GetConnectorMspDetails(
                 ConnectorApiServer.Email, ConnectorApiServer.Password, providerFactory.ProfileFolderProvider.GetLabTechConnectorIdentifier());
             new ConfirmRegistrationControl(providerFactory).ConfirmRegistration(ConnectorApiServer.Email, ConnectorApiServer.Password);
@@ -28,7 +28,7 @@ namespace WelleRix.Plugins.LabTech.Tests
             return providerFactory;
         }
 
-        private static Form Show(params BaseAlertControl[] tabs)
+        public static Form Show(params BaseAlertControl[] tabs)
         {
             var tabControl = new TabControl { Dock = DockStyle.Fill, ImageList = new ImageList() };
             foreach (var tab in tabs)
