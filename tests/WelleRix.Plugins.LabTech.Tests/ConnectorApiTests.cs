@@ -51,6 +51,18 @@ namespace WelleRix.Plugins.LabTech.Tests
             return form;
         }
 
+        /// <summary>
+        /// Goes through the wizard's first two steps with the sample account, to the third.
+        /// </summary>
+        public static void SignIn(BaseAlertControl configurationTab)
+        {
+            Ui.Click(configurationTab, "next");
+            Ui.Find<TextBox>(configurationTab, "email").Text = ConnectorApiServer.Email;
+            Ui.Find<TextBox>(configurationTab, "password").Text = ConnectorApiServer.Password;
+            Ui.Click(configurationTab, "next");
+            Ui.WaitFor(() => Ui.Find<Label>(configurationTab, "wizardStep").Text == "Step 3");
+        }
+
         [Fact]
         public void RegistrationWizardRegistersTheServerAndStartsTheDownload()
         {
@@ -61,11 +73,7 @@ namespace WelleRix.Plugins.LabTech.Tests
                 var configurationTab = new BaseAlertControl(AlertControlMode.Unregistered, providerFactory, PluginMode.ConfigurationTab);
                 using (Show(configurationTab))
                 {
-                    Ui.Click(configurationTab, "next");
-                    Ui.Find<TextBox>(configurationTab, "email").Text = ConnectorApiServer.Email;
-                    Ui.Find<TextBox>(configurationTab, "password").Text = ConnectorApiServer.Password;
-                    Ui.Click(configurationTab, "next");
-                    Ui.WaitFor(() => Ui.Find<Label>(configurationTab, "wizardStep").Text == "Step 3");
+                    SignIn(configurationTab);
                     Assert.Equal(ConnectorApiServer.DisplayName, Ui.Find<Label>(configurationTab, "mspName").Text);
 
                     Ui.Click(configurationTab, "next");
@@ -105,6 +113,40 @@ namespace WelleRix.Plugins.LabTech.Tests
                     Assert.Equal(
                         "Another LabTech server is already registered for this account. Unregister it first.",
                         configurationTab.Controls.Find("lblError", true).Single(label => label.Parent is ConfirmRegistrationControl).Text);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Puts a file where the plug-in's profile folder stands, so that nothing can be read or written there.
+        /// </summary>
+        public static void BreakProfile(ProviderFactory providerFactory)
+        {
+            System.IO.Directory.Delete(providerFactory.ProfileFolderProvider.LabTechFolder, true);
+            System.IO.File.WriteAllText(providerFactory.ProfileFolderProvider.LabTechFolder, string.Empty);
+        }
+
+        [Fact]
+        public void WizardShowsAnErrorAndStaysWhenTheConnectionTestOrTheRegistrationFails()
+        {
+            using (var server = new ConnectorApiServer())
+            {
+                server.NewProfile();
+                var providerFactory = new ProviderFactory(null);
+                var configurationTab = new BaseAlertControl(AlertControlMode.Unregistered, providerFactory, PluginMode.ConfigurationTab);
+                using (Show(configurationTab))
+                {
+                    SignIn(configurationTab);
+                    BreakProfile(providerFactory);
+
+                    Assert.Equal(new[] { "ValtaRix" }, Ui.ClickAndAnswer(configurationTab, "next", 1, "OK"));
+                    Ui.WaitFor(() => Ui.Find<Button>(configurationTab, "next").Enabled);
+                    Assert.Equal("Step 3", Ui.Find<Label>(configurationTab, "wizardStep").Text);
+
+                    Ui.Click(configurationTab, "back");
+                    Assert.Equal(new[] { "ValtaRix" }, Ui.ClickAndAnswer(configurationTab, "next", 1, "OK"));
+                    Ui.WaitFor(() => Ui.Find<Button>(configurationTab, "next").Enabled);
+                    Assert.Equal("Step 2", Ui.Find<Label>(configurationTab, "wizardStep").Text);
                 }
             }
         }
@@ -172,7 +214,7 @@ namespace WelleRix.Plugins.LabTech.Tests
                 {
                     var tab = unregisterFrom == PluginMode.AlertTab ? alertsTab : configurationTab;
                     ((TabControl)tab.Parent.Parent).SelectedTab = (TabPage)tab.Parent;
-                    Ui.ClickAndAnswerYes(tab, "unregister");
+                    Ui.ClickAndAnswer(tab, "unregister", 1, "Yes");
 
                     Ui.WaitFor(() => alertsTab.Controls.OfType<RedirectControl>().Any(control => !control.IsDisposed)
                         && configurationTab.Controls.OfType<WizardControl>().Any(control => !control.IsDisposed));
@@ -181,6 +223,23 @@ namespace WelleRix.Plugins.LabTech.Tests
                     Assert.Equal(
                         AgentConnectionStatus.InvalidAgentPassword,
                         providerFactory.CmcApiProvider.Authenticate(login, ConnectorApiServer.EntityId, providerFactory.ProfileFolderProvider.GetLabTechConnectorIdentifier()).AgentConnectionStatus);
+                }
+            }
+        }
+
+        [Theory]
+        [InlineData(PluginMode.AlertTab)]
+        [InlineData(PluginMode.ConfigurationTab)]
+        public void UnregisterThatCannotClearTheProfileShowsAnError(PluginMode unregisterFrom)
+        {
+            using (var server = new ConnectorApiServer())
+            {
+                var providerFactory = Register(server);
+                var tab = new BaseAlertControl(AlertControlMode.Registered, providerFactory, unregisterFrom);
+                using (Show(tab))
+                {
+                    BreakProfile(providerFactory);
+                    Assert.Equal(new[] { "Unregister", "ValtaRix" }, Ui.ClickAndAnswer(tab, "unregister", 2, "Yes", "OK"));
                 }
             }
         }

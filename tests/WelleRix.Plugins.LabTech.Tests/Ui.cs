@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -33,22 +34,28 @@ namespace WelleRix.Plugins.LabTech.Tests
         }
 
         /// <summary>
-        /// Clicks the button and answers Yes to the message box it shows.
+        /// Clicks the button and answers the message boxes it shows, each with the first of its buttons named in answers,
+        /// until as many boxes as given were answered; gives the captions of the boxes.
         /// </summary>
-        public static void ClickAndAnswerYes(Control root, string name)
+        public static List<string> ClickAndAnswer(Control root, string name, int boxes, params string[] answers)
         {
+            var captions = new List<string>();
             using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 timer.Tick += (sender, e) =>
                 {
                     foreach (var form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList())
                     {
-                        form.Controls.OfType<Button>().Single(button => button.Text.Replace("&", string.Empty) == "Yes").PerformClick();
+                        captions.Add(form.Text);
+                        form.Controls.OfType<Button>().First(button => answers.Contains(button.Text.Replace("&", string.Empty))).PerformClick();
                     }
                 };
                 timer.Start();
                 Click(root, name);
+                WaitFor(() => captions.Count == boxes);
             }
+
+            return captions;
         }
     }
 }

@@ -67,6 +67,7 @@ namespace WelleRix.Plugins.LabTech.Contracts.Data
             this.AgentDefaultGuid = agentDefaultGuid;
             this.WarningCount = warningCount;
             this.DevideId = devideId;
+            this.Severity = severity;
         }
 
         public string Name { get; set; }

@@ -62,7 +62,8 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             {
                 if (this.alertControlUiTimer == null)
                 {
-                    this.alertControlUiTimer = new System.Threading.Timer(OnAlertControlUiTimerElapsed, null, 0, System.Threading.Timeout.Infinite);
+                    this.alertControlUiTimer = new System.Threading.Timer(OnAlertControlUiTimerElapsed, null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+                    this.alertControlUiTimer.Change(0, System.Threading.Timeout.Infinite);
                 }
             }
             catch (Exception ex)
@@ -91,7 +92,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                 this.ProcessAlertHistoryCount();
 
                 // Update the timer
-                this.alertControlUiTimer.Change(60000, System.Threading.Timeout.Infinite); // 1 min
+                this.alertControlUiTimer?.Change(60000, System.Threading.Timeout.Infinite); // 1 min
             }
             catch (Exception ex)
             {
@@ -248,6 +249,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             catch (Exception ex)
             {
                 this.providerFactory.LogProvider.Trace(ex, System.Reflection.MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(UiResources.Generic_Error, UiResources.Generic_Error_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             finally
             {

@@ -42,7 +42,8 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             {
                 if (alertControlUiTimer == null)
                 {
-                    alertControlUiTimer = new System.Threading.Timer(OnAlertControlUiTimerElapsed, null, 0, -1);
+                    alertControlUiTimer = new System.Threading.Timer(OnAlertControlUiTimerElapsed, null, -1, -1);
+                    alertControlUiTimer.Change(0, -1);
                 }
             }
             catch (Exception e)
@@ -102,7 +103,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                     }
                 }
 
-                alertControlUiTimer.Change(2000, -1);
+                alertControlUiTimer?.Change(2000, -1);
             }
             catch (Exception e)
             {

@@ -62,6 +62,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             catch (Exception ex)
             {
                 this.providerFactory.LogProvider.Trace(ex, System.Reflection.MethodBase.GetCurrentMethod().Name);
+                MessageBox.Show(UiResources.Generic_Error, UiResources.Generic_Error_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 

@@ -138,6 +138,11 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             this.back.Enabled = true;
         }
 
+        private void ShowError()
+        {
+            WelleRix.Plugins.LabTech.Helpers.InvokeHelper.SafeInvoke(this, () => MessageBox.Show(this, WelleRix.Plugins.LabTech.Resources.UiResources.Generic_Error, WelleRix.Plugins.LabTech.Resources.UiResources.Generic_Error_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand));
+        }
+
         private void GoNext()
         {
             if (this.activeViewKey + 1 <= LastPage)
@@ -223,6 +228,8 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             catch (Exception ex)
             {
                 this.providerFactory.LogProvider.Trace(ex, MethodInfo.GetCurrentMethod().Name);
+                this.providerFactory.MemoryCacheProvider.MspStatus = new MspStatus();
+                this.ShowError();
             }
             doWorkEventArgs.Result = registerControl;
         }
@@ -258,6 +265,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             catch (Exception ex)
             {
                 this.providerFactory.LogProvider.Trace(ex, MethodInfo.GetCurrentMethod().Name);
+                this.ShowError();
             }
             doWorkEventArgs.Result = confirmRegistrationControl;
         }
