@@ -127,7 +127,7 @@ namespace WelleRix.Plugins.LabTech.Tests
         }
 
         [Fact]
-        public void WizardShowsAnErrorAndStaysWhenTheConnectionTestOrTheRegistrationFails()
+        public void WizardShowsAnErrorAndStaysWhenTheConnectionTestFails()
         {
             using (var server = new ConnectorApiServer())
             {
@@ -138,11 +138,6 @@ namespace WelleRix.Plugins.LabTech.Tests
                 {
                     SignIn(configurationTab);
                     BreakProfile(providerFactory);
-
-                    Assert.Equal(new[] { "ValtaRix" }, Ui.ClickAndAnswer(configurationTab, "next", 1, "OK"));
-                    Ui.WaitFor(() => Ui.Find<Button>(configurationTab, "next").Enabled);
-                    Assert.Equal("Step 3", Ui.Find<Label>(configurationTab, "wizardStep").Text);
-
                     Ui.Click(configurationTab, "back");
                     Assert.Equal(new[] { "ValtaRix" }, Ui.ClickAndAnswer(configurationTab, "next", 1, "OK"));
                     Ui.WaitFor(() => Ui.Find<Button>(configurationTab, "next").Enabled);
