@@ -176,7 +176,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise
         /// <value>
         /// The minimum amount of non-alphanumerical characters in the connector password.
         /// </value>
-        public static short ConnectorPasswordMinNonAlpaNumericCharacters { get { return 5; } }
+        public static short ConnectorPasswordMinNonAlphanumericCharacters { get { return 5; } }
         /// <summary>
         /// Gets the error returned when another connector is registered with the same email address.
         /// </summary>

@@ -109,7 +109,7 @@ namespace WelleRix.Plugins.LabTech.Providers
                         Quote(monitor.AlertMessage), monitor.ContactId, monitor.Interval, Quote(monitor.Where), Quote(monitor.What), Quote(monitor.DataOut),
                         monitor.Comparor, Quote(monitor.DataIn), Quote(monitor.LastScan), Quote(monitor.LastFailed), monitor.FailCount, Quote(monitor.IdField),
                         monitor.AlertStyle, monitor.Changed, Quote(monitor.LastDate), Quote(monitor.LastUser), monitor.ReportCategory, monitor.TicketCategory,
-                        monitor.Flags, Quote(monitor.Guid), Quote(monitor.AgentDefaultGuid), monitor.WarningCount, monitor.DevideId, Quote(template.TemplateGuid)));
+                        monitor.Flags, Quote(monitor.Guid), Quote(monitor.AgentDefaultGuid), monitor.WarningCount, monitor.DeviceId, Quote(template.TemplateGuid)));
                 }
             }
         }

@@ -65,7 +65,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             {
                 var connectorLoginDetails = new ConnectorLoginDetails()
                 {
-                    ConnectorPassword = Membership.GeneratePassword(Globals.ConnectorPasswordLength, Globals.ConnectorPasswordMinNonAlpaNumericCharacters)
+                    ConnectorPassword = Membership.GeneratePassword(Globals.ConnectorPasswordLength, Globals.ConnectorPasswordMinNonAlphanumericCharacters)
                 };
 
                 var registerResult = providerFactory.CmcApiProvider.Register(connectorLoginDetails, this.providerFactory.MemoryCacheProvider.MspStatus.MspDetails.RequestedEntityDetails.Id, email, password, providerFactory.ProfileFolderProvider.GetLabTechConnectorIdentifier());

@@ -34,7 +34,7 @@ namespace WelleRix.Plugins.LabTech.Contracts.Data
             string guid,
             string agentDefaultGuid,
             int warningCount,
-            int devideId,
+            int deviceId,
             ConnectWiseSeverity severity)
         {
             this.Name = name;
@@ -66,7 +66,7 @@ namespace WelleRix.Plugins.LabTech.Contracts.Data
             this.Guid = guid;
             this.AgentDefaultGuid = agentDefaultGuid;
             this.WarningCount = warningCount;
-            this.DevideId = devideId;
+            this.DeviceId = deviceId;
             this.Severity = severity;
         }
 
@@ -128,7 +128,7 @@ namespace WelleRix.Plugins.LabTech.Contracts.Data
 
         public int WarningCount { get; set; }
 
-        public int DevideId { get; set; }
+        public int DeviceId { get; set; }
 
         public ConnectWiseSeverity Severity { get; set; }
     }
