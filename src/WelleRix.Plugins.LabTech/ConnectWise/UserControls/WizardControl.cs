@@ -5,6 +5,8 @@ using System.Windows.Forms;
 using WelleRix.Plugins.LabTech.Contracts.Data;
 using WelleRix.Plugins.LabTech.Contracts.Enums;
 using WelleRix.Plugins.LabTech.Contracts.Interfaces;
+using WelleRix.Plugins.LabTech.Helpers;
+using WelleRix.Plugins.LabTech.Resources;
 
 namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
 {
@@ -42,39 +44,39 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
 
                 InitializeComponent();
 
-                this.paneLogo.Image = WelleRix.Plugins.LabTech.Resources.UiResources.Avmb;
+                this.paneLogo.Image = UiResources.Avmb;
 
                 this.wizardViews = new System.Collections.Generic.Dictionary<int, WizardView>
                 {
                     {
                         FirstPage, new WizardView
                         {
-                            Title = WelleRix.Plugins.LabTech.Resources.UiResources.WizardControl_Step1_Title,
+                            Title = UiResources.WizardControl_Step1_Title,
                             NextVisible = true,
                             BackVisible = false,
                             Control = new WelcomeControl(providerFactory),
-                            Image = WelleRix.Plugins.LabTech.Resources.UiResources.Lannoto
+                            Image = UiResources.Lannoto
                         }
                     },
                     {
                         1, new WizardView
                         {
-                            Title = WelleRix.Plugins.LabTech.Resources.UiResources.WizardControl_Step2_Title,
+                            Title = UiResources.WizardControl_Step2_Title,
                             NextVisible = true,
                             BackVisible = true,
                             Control = new RegisterControl(providerFactory),
-                            Image = WelleRix.Plugins.LabTech.Resources.UiResources.Lannoto
+                            Image = UiResources.Lannoto
                         }
                     },
                     {
                         2, new WizardView
                         {
-                            Title = WelleRix.Plugins.LabTech.Resources.UiResources.WizardControl_Step3_Title,
+                            Title = UiResources.WizardControl_Step3_Title,
                             NextVisible = true,
                             BackVisible = true,
-                            NextText = WelleRix.Plugins.LabTech.Resources.UiResources.WizardControl_Step3_Next,
+                            NextText = UiResources.WizardControl_Step3_Next,
                             Control = new ConfirmRegistrationControl(providerFactory),
-                            Image = WelleRix.Plugins.LabTech.Resources.UiResources.Lannoto
+                            Image = UiResources.Lannoto
                         }
                     },
                 };
@@ -84,13 +86,13 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             }
             catch
             {
-                MessageBox.Show(WelleRix.Plugins.LabTech.Resources.UiResources.Generic_Error, WelleRix.Plugins.LabTech.Resources.UiResources.Generic_Error_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(UiResources.Generic_Error, UiResources.Generic_Error_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 
-        public delegate void StatusUpdateHandler(object sender, EventArgs e);
+        public delegate void FinishHandler(object sender, EventArgs e);
 
-        public event StatusUpdateHandler OnFinish;
+        public event FinishHandler OnFinish;
 
         private void SetActiveView(int wizardViewKey)
         {
@@ -140,7 +142,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
 
         private void ShowError()
         {
-            WelleRix.Plugins.LabTech.Helpers.InvokeHelper.SafeInvoke(this, () => MessageBox.Show(this, WelleRix.Plugins.LabTech.Resources.UiResources.Generic_Error, WelleRix.Plugins.LabTech.Resources.UiResources.Generic_Error_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand));
+            InvokeHelper.SafeInvoke(this, () => MessageBox.Show(this, UiResources.Generic_Error, UiResources.Generic_Error_Caption, MessageBoxButtons.OK, MessageBoxIcon.Hand));
         }
 
         private void GoNext()
@@ -167,7 +169,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                 BackgroundWorker backgroundWorker = new BackgroundWorker();
                 switch (this.activeViewKey)
                 {
-                    case 0:
+                    case FirstPage:
                         this.GoNext();
                         break;
                     case 1:
@@ -192,9 +194,8 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                             backgroundWorker.RunWorkerAsync(confirmRegistrationControl);
                         }
                         break;
-                    case 3:
-                        EventArgs e2 = new EventArgs();
-                        OnFinish?.Invoke(this, e2);
+                    case LastPage:
+                        OnFinish?.Invoke(this, EventArgs.Empty);
                         break;
                 }
             }
@@ -281,8 +282,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                 {
                     return;
                 }
-                EventArgs e2 = new EventArgs();
-                OnFinish?.Invoke(this, e2);
+                OnFinish?.Invoke(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
