@@ -27,8 +27,7 @@ namespace WelleRix.Plugins.LabTech
 
         private static void AlertTab_Load(object sender, EventArgs e)
         {
-            var f = RunTab(PluginMode.ConfigurationTab);
-            f.Show();
+            RunTab(PluginMode.ConfigurationTab).Show();
         }
 
         private static Form RunTab(PluginMode pluginMode)

@@ -45,7 +45,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
 
             // Controls
             this.InitializeComponent();
-            this.paneLogo.Image = global::WelleRix.Plugins.LabTech.Resources.UiResources.Avmb;
+            this.paneLogo.Image = UiResources.Avmb;
             this.mspHeading.Text = UiResources.Alert_Control_Msp_Heading;
             this.lastDownloaded.Text = UiResources.Alert_Control_Downloading_Alerts;
             this.nextDownload.Text = UiResources.Alert_Control_Next_Download;
@@ -115,8 +115,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                     this.ToggleUiView(AlertControlStatus.Disconnected);
                 }
 
-                StatusChangedEventArgs args = new StatusChangedEventArgs(e.SuccessfulDownload ? CmcConnectionStatus.Success : CmcConnectionStatus.Warning);
-                this.OnUpdateStatus?.Invoke(this, args);
+                this.OnUpdateStatus?.Invoke(this, new StatusChangedEventArgs(e.SuccessfulDownload ? CmcConnectionStatus.Success : CmcConnectionStatus.Warning));
             }
             catch (Exception ex)
             {
@@ -255,8 +254,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             {
                 if (executedUnregister)
                 {
-                    EventArgs args = new EventArgs();
-                    this.OnUnregister?.Invoke(this, args);
+                    this.OnUnregister?.Invoke(this, EventArgs.Empty);
                 }
             }
         }
@@ -354,8 +352,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
 
                 this.ToggleUiView(AlertControlStatus.Connected);
                 this.UpdateView();
-                var e2 = new StatusChangedEventArgs(CmcConnectionStatus.Success);
-                this.OnUpdateStatus?.Invoke(this, e2);
+                this.OnUpdateStatus?.Invoke(this, new StatusChangedEventArgs(CmcConnectionStatus.Success));
             }
 
             InvokeHelper.SafeInvoke(unregister, () => { unregister.Text = UiResources.AlertControl_unregister; });
@@ -383,8 +380,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                 return;
 
             this.downloadAndProcess.Enabled = false;
-            var t = new Task(() => this.providerFactory.AlertDownloadProvider.Download(null));
-            t.Start();
+            new Task(() => this.providerFactory.AlertDownloadProvider.Download(null)).Start();
         }
 
         #endregion Private Methods

@@ -42,8 +42,8 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
             {
                 if (alertControlUiTimer == null)
                 {
-                    alertControlUiTimer = new System.Threading.Timer(OnAlertControlUiTimerElapsed, null, -1, -1);
-                    alertControlUiTimer.Change(0, -1);
+                    alertControlUiTimer = new System.Threading.Timer(OnAlertControlUiTimerElapsed, null, Timeout.Infinite, Timeout.Infinite);
+                    alertControlUiTimer.Change(0, Timeout.Infinite);
                 }
             }
             catch (Exception e)
@@ -103,7 +103,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                     }
                 }
 
-                alertControlUiTimer?.Change(2000, -1);
+                alertControlUiTimer?.Change(2000, Timeout.Infinite);
             }
             catch (Exception e)
             {
@@ -211,8 +211,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                     this.registeredControl.Dispose();
                 }
 
-                var statusEvent = new StatusChangedEventArgs(CmcConnectionStatus.None);
-                this.OnUpdateStatus?.Invoke(this, statusEvent);
+                this.OnUpdateStatus?.Invoke(this, new StatusChangedEventArgs(CmcConnectionStatus.None));
             }
             catch (Exception ex)
             {
@@ -229,8 +228,7 @@ namespace WelleRix.Plugins.LabTech.ConnectWise.UserControls
                 this.wizardControl.Hide();
                 this.wizardControl.Dispose();
 
-                var statusEvent = new StatusChangedEventArgs(CmcConnectionStatus.Success);
-                this.OnUpdateStatus?.Invoke(this, statusEvent);
+                this.OnUpdateStatus?.Invoke(this, new StatusChangedEventArgs(CmcConnectionStatus.Success));
             }
             catch (Exception ex)
             {
