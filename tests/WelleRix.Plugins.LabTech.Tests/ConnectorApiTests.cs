@@ -54,7 +54,7 @@ namespace WelleRix.Plugins.LabTech.Tests
         /// <summary>
         /// Goes through the wizard's first two steps with the sample account, to the third.
         /// </summary>
-        public static void SignIn(BaseAlertControl configurationTab)
+        private static void SignIn(BaseAlertControl configurationTab)
         {
             Ui.Click(configurationTab, "next");
             Ui.Find<TextBox>(configurationTab, "email").Text = ConnectorApiServer.Email;
@@ -120,7 +120,7 @@ namespace WelleRix.Plugins.LabTech.Tests
         /// <summary>
         /// Puts a file where the plug-in's profile folder stands, so that nothing can be read or written there.
         /// </summary>
-        public static void BreakProfile(ProviderFactory providerFactory)
+        private static void BreakProfile(ProviderFactory providerFactory)
         {
             System.IO.Directory.Delete(providerFactory.ProfileFolderProvider.LabTechFolder, true);
             System.IO.File.WriteAllText(providerFactory.ProfileFolderProvider.LabTechFolder, string.Empty);
@@ -139,7 +139,7 @@ namespace WelleRix.Plugins.LabTech.Tests
                     SignIn(configurationTab);
                     BreakProfile(providerFactory);
                     Ui.Click(configurationTab, "back");
-                    Assert.Equal(new[] { "ValtaRix" }, Ui.ClickAndAnswer(configurationTab, "next", 1, "OK"));
+                    Assert.Equal(new[] { "ValtaRix" }, Ui.ClickAndAnswer(configurationTab, "next", "OK"));
                     Ui.WaitFor(() => Ui.Find<Button>(configurationTab, "next").Enabled);
                     Assert.Equal("Step 2", Ui.Find<Label>(configurationTab, "wizardStep").Text);
                 }
@@ -209,7 +209,7 @@ namespace WelleRix.Plugins.LabTech.Tests
                 {
                     var tab = unregisterFrom == PluginMode.AlertTab ? alertsTab : configurationTab;
                     ((TabControl)tab.Parent.Parent).SelectedTab = (TabPage)tab.Parent;
-                    Ui.ClickAndAnswer(tab, "unregister", 1, "Yes");
+                    Ui.ClickAndAnswer(tab, "unregister", "Yes");
 
                     Ui.WaitFor(() => alertsTab.Controls.OfType<RedirectControl>().Any(control => !control.IsDisposed)
                         && configurationTab.Controls.OfType<WizardControl>().Any(control => !control.IsDisposed));
@@ -234,7 +234,7 @@ namespace WelleRix.Plugins.LabTech.Tests
                 using (Show(tab))
                 {
                     BreakProfile(providerFactory);
-                    Assert.Equal(new[] { "Unregister", "ValtaRix" }, Ui.ClickAndAnswer(tab, "unregister", 2, "Yes", "OK"));
+                    Assert.Equal(new[] { "Unregister", "ValtaRix" }, Ui.ClickAndAnswer(tab, "unregister", "Yes", "OK"));
                 }
             }
         }

@@ -35,9 +35,9 @@ namespace WelleRix.Plugins.LabTech.Tests
 
         /// <summary>
         /// Clicks the button and answers the message boxes it shows, each with the first of its buttons named in answers,
-        /// until as many boxes as given were answered; gives the captions of the boxes.
+        /// until as many boxes as there are answers were answered; gives the captions of the boxes.
         /// </summary>
-        public static List<string> ClickAndAnswer(Control root, string name, int boxes, params string[] answers)
+        public static List<string> ClickAndAnswer(Control root, string name, params string[] answers)
         {
             var captions = new List<string>();
             using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
@@ -52,7 +52,7 @@ namespace WelleRix.Plugins.LabTech.Tests
                 };
                 timer.Start();
                 Click(root, name);
-                WaitFor(() => captions.Count == boxes);
+                WaitFor(() => captions.Count == answers.Length);
             }
 
             return captions;
